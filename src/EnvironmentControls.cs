@@ -139,7 +139,7 @@ public class EnvironmentControls : MonoBehaviour {
 		squirrelTimer = 0.0f;
 		timeBetweenSquirrels = 1.5f;
 		bossTimer = 0.0f;
-		timeBetweenBoss = 20.0f;
+		timeBetweenBoss = 18.0f;
 		stage = 0;
 		scoreTimer = 0.0f;
 	}

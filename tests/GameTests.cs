@@ -237,5 +237,6 @@ public class GameTests {
 		Catch();
 		Assert.Contains("Fish at (0.18, 0.26, -0.49)", Program.Command("click Restart"));
 		Assert.StartsWith("Score: 0.00\n3\n[Quit]\n", Program.Command("wait 0.1"));
+		Assert.Equal(1, BossesBeforeStageFour());
 	}
 }
