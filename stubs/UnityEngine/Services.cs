@@ -40,11 +40,16 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		public static string path = "PlayerPrefs.txt";
 		
+		static string readFrom;
+		static Dictionary<string, float> prefs;
+		
+		//The file is read once, then kept
 		static Dictionary<string, float> Read() {
-			if (File.Exists(path) == false) {
-				return new Dictionary<string, float>();
+			if (readFrom != path) {
+				readFrom = path;
+				prefs = File.Exists(path) ? File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => float.Parse(pair[1], CultureInfo.InvariantCulture)) : new Dictionary<string, float>();
 			}
-			return File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => float.Parse(pair[1], CultureInfo.InvariantCulture));
+			return prefs;
 		}
 		
 		public static bool HasKey(string key) { return Read().ContainsKey(key); }
@@ -52,8 +57,7 @@ namespace UnityEngine {
 		public static float GetFloat(string key) { return Read().GetValueOrDefault(key); }
 		
 		public static void SetFloat(string key, float value) {
-			Dictionary<string, float> prefs = Read();
-			prefs[key] = value;
+			Read()[key] = value;
 			File.WriteAllLines(path, prefs.Select(pair => pair.Key + "=" + pair.Value.ToString("R", CultureInfo.InvariantCulture)));
 		}
 	}
