@@ -145,7 +145,7 @@ public class EnvironmentControls : MonoBehaviour {
 	}
 	
 	public void SpawnBird() {
-		int spawnSide = Random.Range(1,4);
+		int spawnSide = Random.Range(1,5);
 		Vector3 spawnSpot;
 		switch (spawnSide) {
 		case 1:
@@ -172,7 +172,7 @@ public class EnvironmentControls : MonoBehaviour {
 	}
 	
 	public void SpawnSquirrel() {
-		int spawnSide = Random.Range(1,4);
+		int spawnSide = Random.Range(1,5);
 		Vector3 spawnSpot;
 		switch (spawnSide) {
 		case 1:
@@ -197,7 +197,7 @@ public class EnvironmentControls : MonoBehaviour {
 	}
 	
 	public void SpawnBoss() {
-		int spawnSide = Random.Range(1,4);
+		int spawnSide = Random.Range(1,5);
 		Vector3 spawnSpot;
 		switch (spawnSide) {
 		case 1:

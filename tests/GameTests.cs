@@ -161,6 +161,13 @@ public class GameTests {
 		Near(0.7f, gulls[gulls.Length - 1] - gulls[gulls.Length - 2]);
 		float[] bosses = times.Where((time, i) => kinds[i] == 'B').ToArray();
 		Assert.Equal(new[] { 34.0, 16.0, 14.0, 12.0, 10.0, 8.0, 6.0, 5.0, 5.0 }, bosses.Skip(1).Zip(bosses, (later, earlier) => System.Math.Round(later - earlier)));
+		//The top edge sends gulls and squirrels too, and the right edge a boss facing 270 degrees
+		Assert.Contains(flyers, f => f.kind == 'G' && f.at.z > 13.0f);
+		Assert.Contains(flyers, f => f.kind == 'S' && f.at.z > 13.0f);
+		for (int i = 0; i < 50; i++) {
+			fish.environmentScript.SpawnBoss();
+		}
+		Assert.Contains(Engine.objects, o => o.GetComponent<BossScript>() != null && o.transform.rotation.eulerAngles.y == 270.0f);
 	}
 	
 	[Fact]
