@@ -217,6 +217,6 @@ public class EnvironmentControls : MonoBehaviour {
 			break;
 		}
 		// The boss faces along a world axis chosen by the spawn side, in 90 degree steps.
-		GameObject newBird = (GameObject)Instantiate(Resources.Load("Boss"),spawnSpot,Quaternion.Euler(new Vector3(0,(spawnSide-1)*90.0f,0)));
+		Instantiate(Resources.Load("Boss"),spawnSpot,Quaternion.Euler(new Vector3(0,(spawnSide-1)*90.0f,0)));
 	}
 }
