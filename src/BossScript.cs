@@ -39,15 +39,13 @@ public class BossScript : MonoBehaviour {
 			// Stays in this stage until the Animator has actually entered Scream, then clears the
 			// bool so the scream plays only once.
 			GetComponent<Animator>().SetBool("Scream",true);
-			AnimatorStateInfo animatorInfo = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-			if (animatorInfo.IsName("Scream")) {
+			if (GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Scream")) {
 				GetComponent<Animator>().SetBool("Scream",false);
 				stage += 1;
 			}
 			break;
 		case 2:
-			AnimatorStateInfo animatorInfo1 = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
-			if (animatorInfo1.IsName("Scream") == false) {
+			if (GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Scream") == false) {
 				stage += 1;
 			}
 			break;
