@@ -164,10 +164,10 @@ public class EnvironmentControls : MonoBehaviour {
 			spawnSpot = new Vector3(Random.Range(-20.0f,20.0f),1.5f,14.0f);
 			break;
 		}
-		Debug.Log(spawnSpot + " " + Vector3.Angle(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot) + " " + Vector3.Cross(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot).y);
+		Debug.Log(spawnSpot + " " + Vector3.Angle(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot) + " " + Vector3.Cross(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot).y);
 		// Yaw aims the gull at the fish. Vector3.Angle from +Z is unsigned, so the cross product's
 		// y picks the turn direction, and up to 10 degrees of spread is added.
-		GameObject newBird = (GameObject)Instantiate(Resources.Load("Seagull"),spawnSpot,Quaternion.Euler(new Vector3(0,Vector3.Angle(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot)*(Vector3.Cross(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot).y<0.0f?-1.0f:1.0f) + Random.Range(-10.0f,10.0f),0)));
+		GameObject newBird = (GameObject)Instantiate(Resources.Load("Seagull"),spawnSpot,Quaternion.Euler(new Vector3(0,Vector3.Angle(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot)*(Vector3.Cross(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot).y<0.0f?-1.0f:1.0f) + Random.Range(-10.0f,10.0f),0)));
 		newBird.GetComponent<BirdScript>().birdSpeed = Random.Range(0.3f,MAX_BIRD_SPEED);
 	}
 	
@@ -191,7 +191,7 @@ public class EnvironmentControls : MonoBehaviour {
 			spawnSpot = new Vector3(Random.Range(-20.0f,20.0f),1.5f,14.0f);
 			break;
 		}
-		GameObject newBird = (GameObject)Instantiate(Resources.Load("FlyingSquirrel"),spawnSpot,Quaternion.Euler(new Vector3(0,Vector3.Angle(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot)*(Vector3.Cross(new Vector3(0.0f, 0.0f, 1.0f), controlsScript.gameObject.transform.position-spawnSpot).y<0.0f?-1.0f:1.0f) + Random.Range(-10.0f,10.0f),0)));
+		GameObject newBird = (GameObject)Instantiate(Resources.Load("FlyingSquirrel"),spawnSpot,Quaternion.Euler(new Vector3(0,Vector3.Angle(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot)*(Vector3.Cross(Vector3.forward, controlsScript.gameObject.transform.position-spawnSpot).y<0.0f?-1.0f:1.0f) + Random.Range(-10.0f,10.0f),0)));
 		newBird.GetComponent<SquirellScript>().squirellSpeed = Random.Range(0.3f,MAX_BIRD_SPEED);
 		newBird.GetComponent<SquirellScript>().rotationSpeed = Random.Range(30.0f,90.0f);
 	}

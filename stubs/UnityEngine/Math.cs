@@ -11,6 +11,8 @@ namespace UnityEngine {
 			this.z = z;
 		}
 		
+		public static Vector3 forward { get { return new Vector3(0.0f, 0.0f, 1.0f); } }
+		
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
