@@ -57,7 +57,7 @@ public class BossScript : MonoBehaviour {
 				newBird1.GetComponent<BirdScript>().birdSpeed = 0.5f;
 				GameObject newBird2 = (GameObject)Instantiate(Resources.Load("Seagull"),leftSide.transform.position,Quaternion.Euler(0,transform.rotation.eulerAngles.y + spawnAngle,0));
 				newBird2.GetComponent<BirdScript>().birdSpeed = 0.5f;
-				// The angle runs 60, 53, 46 and on down, and reaches -45 after 16 pairs, about 4.8
+				// The angle runs 60, 53, 46 and on down, and reaches -45 after 15 pairs, about 4.5
 				// seconds at 0.3 seconds per pair.
 				spawnAngle -= 7.0f;
 				spawnTimer = 0.3f;
