@@ -114,7 +114,7 @@ namespace UnityEngine {
 			set { localPosition = parent is null ? value : Quaternion.Euler(parent.rotation.eulerAngles * -1.0f) * (value - parent.position); }
 		}
 		
-		public Vector3 forward { get { return rotation * new Vector3(0.0f, 0.0f, 1.0f); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		
 		public void SetParent(Transform newParent) {
 			parent = newParent;
